@@ -135,9 +135,9 @@ namespace System.Data.OleDb
             }
         }
 
-        public OleDbDataReader ExecuteReader()
+        public OleDbDataReader ExecuteReader(CommandBehavior behavior = CommandBehavior.Default)
         {
-            return new OleDbDataReader(ToSqlite().ExecuteReader());
+            return new OleDbDataReader(ToSqlite().ExecuteReader(behavior));
         }
 
         public void Dispose()

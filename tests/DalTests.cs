@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
+using System.IO;
 using Xunit;
 
 namespace RentaDor.Random.Tests
@@ -20,6 +21,11 @@ namespace RentaDor.Random.Tests
         static T_Result Result(string cid, string name, int rndID)
         {
             return new T_Result { CID = cid, RealName = name, Street = "S", House = "H" + cid, Area = "A", RndID = rndID, sex = "F" };
+        }
+
+        static int OpenDatabaseFiles()
+        {
+            return Array.FindAll(Directory.GetFiles("/proc/self/fd"), f => (new FileInfo(f).LinkTarget ?? "").EndsWith("database.mdb")).Length;
         }
 
         // J1, with the parameters bound by position: each value lands in its own column.
@@ -173,6 +179,11 @@ namespace RentaDor.Random.Tests
             Assert.Equal(new object[] { "P1", false }, new object[] { reader[0], reader["Flag"] });
             Assert.IsType<DateTime>(reader[2]);
             reader.Close();
+            // Closing a reader closes its connection: a second reader reuses it, opening no new file handle.
+            int open = OpenDatabaseFiles();
+            OleHelper.ExecuteReader("Select CID From T_Person").Close();
+            OleHelper.ExecuteReader("Select CID From T_Person").Close();
+            Assert.Equal(open, OpenDatabaseFiles());
             Assert.Equal(2, OleHelper.GetMaxID("T_Config", "ID"));
             using (OleDbConnection con = OleHelper.OpenCon())
             {

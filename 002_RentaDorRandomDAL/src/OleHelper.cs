@@ -117,7 +117,7 @@ namespace RentaDor.Random.DAL
             params OleDbParameter[] parameters)
         {
             // The connection is deliberately not disposed here: the returned reader needs it open,
-            // and the caller must close the reader and connection. On failure the connection is
+            // and closing the reader closes the connection. On failure the connection is
             // closed, and only the message is rethrown.
             OleDbConnection con = new OleDbConnection(conStr);
             con.Open();
@@ -129,7 +129,7 @@ namespace RentaDor.Random.DAL
                 {
                     cmd.Parameters.AddRange(parameters);
                 }
-                OleDbDataReader reader = cmd.ExecuteReader();
+                OleDbDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 return reader;
             }
             catch (Exception e)
