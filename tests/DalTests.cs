@@ -28,7 +28,7 @@ namespace RentaDor.Random.Tests
             return Array.FindAll(Directory.GetFiles("/proc/self/fd"), f => (new FileInfo(f).LinkTarget ?? "").EndsWith("database.mdb")).Length;
         }
 
-        // J1, with the parameters bound by position: each value lands in its own column.
+        // With the parameters bound by position: each value lands in its own column.
         [Fact]
         public void Config_is_saved_and_read_back()
         {
@@ -50,7 +50,6 @@ namespace RentaDor.Random.Tests
             Assert.Equal("", configDAL.GetOne().Company);
         }
 
-        // J2
         [Fact]
         public void Houses_are_added_listed_and_removed()
         {
@@ -68,7 +67,6 @@ namespace RentaDor.Random.Tests
             Assert.Empty(houseDAL.GetList());
         }
 
-        // J3
         [Fact]
         public void Houses_are_marked_drawn()
         {
@@ -82,7 +80,6 @@ namespace RentaDor.Random.Tests
             Assert.All(houseDAL.GetList(), h => Assert.True(h.Flag));
         }
 
-        // J4
         [Fact]
         public void Persons_are_added_listed_and_removed()
         {
@@ -99,7 +96,6 @@ namespace RentaDor.Random.Tests
             Assert.Empty(personDAL.GetList());
         }
 
-        // J5
         [Fact]
         public void Persons_are_marked_drawn()
         {
@@ -122,7 +118,6 @@ namespace RentaDor.Random.Tests
             Assert.False(personDAL.Update("none"));
         }
 
-        // J6
         [Fact]
         public void Results_are_recorded_and_numbered()
         {
@@ -134,7 +129,6 @@ namespace RentaDor.Random.Tests
             Assert.Equal(3, resultDAL.GetMaxRndID());
         }
 
-        // J7 and J8
         [Fact]
         public void Results_are_read_and_cleared()
         {
@@ -160,7 +154,6 @@ namespace RentaDor.Random.Tests
             Assert.ThrowsAny<Exception>(() => resultDAL.GetOne("none"));
         }
 
-        // J9
         [Fact]
         public void Callers_own_sql_runs()
         {
