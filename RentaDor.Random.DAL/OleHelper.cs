@@ -104,9 +104,9 @@ namespace RentaDor.Random.DAL
                 {
                     cmd.CommandText = sql;
                     cmd.Parameters.AddRange(parameters);
-                    OleDbDataAdapter dao = new OleDbDataAdapter(cmd);
+                    OleDbDataAdapter adapter = new OleDbDataAdapter(cmd);
                     DataSet set = new DataSet();
-                    dao.Fill(set);
+                    adapter.Fill(set);
                     return set.Tables[0];
                 }
             }
@@ -129,8 +129,7 @@ namespace RentaDor.Random.DAL
                 {
                     cmd.Parameters.AddRange(parameters);
                 }
-                OleDbDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-                return reader;
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
             }
             catch (Exception e)
             {
